@@ -17,9 +17,7 @@ namespace Kotonoha
         {
             CUnit = Assembly.LoadFrom(DLL_Name);
             /// 呼ばれたDLLは基本的に 呼ばれ元のモジュールと名前を一緒にしなければならない。
-            CModule = CUnit.GetModule(DLL_Name);
-            // GetModule matches the module name, not the path, so a DLL_Name with directories
-            // finds no module here.
+            CModule = CUnit.GetModule(System.IO.Path.GetFileName(DLL_Name));
             CType = CModule.GetType(Module_Name);
             if (CType != null)
             {

@@ -19,7 +19,7 @@ namespace ElraRo
 		/// </summary>
 		private static string SPOKEN_ENABLE_CHARACTOR_1 = ".あいうえおかきくけこさしすせそたちつてとなにぬねのはひふへほまみむめもやゆよらりるれろわをんがぎぐげござじずぜぞだぢづでどばびぶべぼぱぴぷぺぽーぁぃぅぇぉゃゅょっゔ.";
 		private static string SPOKEN_ENABLE_CHARACTOR_2 = ".アイウエオカキクケコサシスセソタチツテトナニヌネノハヒフヘホマミムメモヤユヨラリルレロワヲンガギグゲゴザジズゼゾダヂヅデドバビブベボパピプペポーァィゥェォャュョッヴ.";
-		private static string gRootURL = "https://school-kanji.firstapi.net/api/message-kana/v1/";
+		public static string gRootURL = "https://school-kanji.firstapi.net/api/message-kana/v1/";
 		private static string gUserId = "user@company.example";
 		private static string gAESKey = "YOUR_AES_KEY";
 

@@ -175,10 +175,9 @@ namespace ElraRo
 			    // finally calls Exit on a lock that is not held and throws
 			    // SynchronizationLockException.
 			    Monitor.Enter(syncObject);
-			    // The key checked here is "timeStamp" while the value written is "timestamp"; only
-			    // commands that hold "timeStamp" get stamped. Such a command must also hold a
-			    // string utteranceIdentifier, or the cast throws and nothing is sent.
-			    if (command.ContainsKey("timeStamp"))
+			    // Only commands that hold an utteranceIdentifier get stamped. It must be a string, or
+			    // the cast throws and nothing is sent.
+			    if (command.ContainsKey("utteranceIdentifier"))
 			    {
 				    if (!StoreDate.ContainsKey((string) command["utteranceIdentifier"]))
 				    {
