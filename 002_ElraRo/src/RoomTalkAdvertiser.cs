@@ -89,7 +89,8 @@ namespace ElraRo
                 udpClient.JoinMulticastGroup(IPAddress.Parse("239.0.0.0"));
                 udpClient.Ttl = 64;
                 udpClient.MulticastLoopback = true;
-                udpClient.AllowNatTraversal(true);
+                // NAT traversal is a Windows-only option; elsewhere (Mono) it throws and is skipped.
+                try { udpClient.AllowNatTraversal(true); } catch (SocketException) { }
                 udpClient.DontFragment = true;
             }
             catch (Exception)
