@@ -40,8 +40,13 @@ namespace Kotonoha.Tests
             client.ReceiveData += (c, data) => received.Add(CommandUnarchiver.unarchiveCommand(data));
             client.BeginReceive();
             clients.Add(client);
-            for (int i = 0; i < 100 && server.RoomTalkClientList.Count == count; i++) System.Threading.Thread.Sleep(20);
+            WaitUntil(() => server.RoomTalkClientList.Count > count);
             return received;
+        }
+
+        private static void WaitUntil(Func<bool> condition)
+        {
+            for (int i = 0; i < 250 && !condition(); i++) System.Threading.Thread.Sleep(20);
         }
 
         private static Dictionary<string, object> Next(BlockingCollection<Dictionary<string, object>> received)
@@ -107,12 +112,13 @@ namespace Kotonoha.Tests
 
             clientB.Close();
             Assert.True(closed.TryTake(out _, 5000));
+            WaitUntil(() => server.RoomTalkClientList.Count == 1);
             Assert.Single(server.RoomTalkClientList);
 
             server.StopRoomTalkServer();
             Assert.True(closed.TryTake(out _, 5000));
             Assert.Null(server.RoomTalkClientList);
-            for (int i = 0; i < 100 && !aClosed; i++) System.Threading.Thread.Sleep(20);
+            WaitUntil(() => aClosed);
             Assert.True(aClosed);
         }
     }
