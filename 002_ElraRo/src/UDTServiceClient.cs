@@ -118,7 +118,7 @@ namespace ElraRo
                         }
                         catch (Exception e)
                         {
-                            Console.Error.WriteLine("[sharing] " + e.Message);
+                            Kotonoha.Debug.Error("[sharing] " + e.Message);
                         }
                     });
                 } while (!stop.WaitOne(SharingInterval));
