@@ -62,7 +62,7 @@ namespace ElraRo
                 {
                     if (bitmap.GetPixel(i, j).A != 0)
                     {
-                        bottom = j;
+                        bottom = j + 1;
                         j = 0;
                         break;
                     }
@@ -88,7 +88,7 @@ namespace ElraRo
                 {
                     if (bitmap.GetPixel(i, j).A != 0)
                     {
-                        right = i;
+                        right = i + 1;
                         i = 0;
                         break;
                     }

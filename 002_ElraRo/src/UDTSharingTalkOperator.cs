@@ -266,7 +266,7 @@ namespace ElraRo
                                         {
                                             if (command.ContainsKey("connected"))
                                             {
-                                                var con = JsonConvert.DeserializeObject<Dictionary<String, Object>>(JsonConvert.SerializeObject(command["connected"] as Dictionary<String, Object>));
+                                                var con = JsonConvert.DeserializeObject<Dictionary<String, Object>>(JsonConvert.SerializeObject(command["connected"]));
                                                 // メイン側での表示用
                                                 if (sendCommandDelegate != null)
                                                 {
@@ -280,7 +280,7 @@ namespace ElraRo
                                             }
                                             if (command.ContainsKey("connected_sub"))
                                             {
-                                                var con = JsonConvert.DeserializeObject<Dictionary<String, Object>>(JsonConvert.SerializeObject(command["connected_sub"] as Dictionary<String, Object>));
+                                                var con = JsonConvert.DeserializeObject<Dictionary<String, Object>>(JsonConvert.SerializeObject(command["connected_sub"]));
                                                 // メイン側での表示用
                                                 if (sendCommandDelegate != null)
                                                 {

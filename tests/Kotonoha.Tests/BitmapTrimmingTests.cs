@@ -23,8 +23,10 @@ namespace Kotonoha.Tests
             Assert.Equal(255, result.GetPixel(19, 24).A);
             Assert.Equal(0, result.GetPixel(9, 10).A);
             Assert.Equal(0, result.GetPixel(10, 9).A);
-            Assert.InRange(result.Width, 29, 30);
-            Assert.InRange(result.Height, 34, 35);
+            Assert.Equal(0, result.GetPixel(20, 24).A);
+            Assert.Equal(0, result.GetPixel(19, 25).A);
+            Assert.Equal(30, result.Width);
+            Assert.Equal(35, result.Height);
         }
 
         [Fact]

@@ -88,6 +88,24 @@ namespace Kotonoha.Tests
         }
 
         [Fact]
+        public void AConnectedCommandReachesTheDelegatesBeforeTheMessage()
+        {
+            var talk = NewTalk();
+            var op = Join(talk);
+            var sent = new BlockingCollection<string>();
+            op.startSharing(c => sent.Add(c["text"] as string), c => { }, () => { });
+
+            Host("postMessage", new { talkId = talk["talkId"], uid = "h", eid = "h",
+                meta = "{\"rid\":\"h\",\"text\":\"main\",\"connected\":{\"text\":\"sub caption\",\"utteranceIdentifier\":\"s-1\"}}" });
+
+            Assert.True(sent.TryTake(out var first, 5000));
+            Assert.Equal("sub caption", first);
+            Assert.True(sent.TryTake(out var second, 5000));
+            Assert.Equal("main", second);
+            op.stopSharing();
+        }
+
+        [Fact]
         public void AHeldUtteranceIsRefusedToAnotherUserUntilUnlocked()
         {
             var talk = NewTalk();
