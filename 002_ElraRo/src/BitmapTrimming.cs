@@ -20,6 +20,7 @@ namespace ElraRo
                     Bitmap trimmingBitmapLineBitmap = Trimming(lineBitmap, 10);
                     g.DrawImage(trimmingBitmapLineBitmap, left, 0);
                     left += trimmingBitmapLineBitmap.Width;
+                    trimmingBitmapLineBitmap.Dispose();
                     top += lineHeight;
                 }
                 g.Dispose();

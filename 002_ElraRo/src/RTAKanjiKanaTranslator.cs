@@ -54,7 +54,7 @@ namespace ElraRo
 		    // The key is the UTF-8 bytes of aesKey, zero-padded to 32 bytes; a key longer than 32
 		    // bytes throws in CopyTo.
 		    Encoding.UTF8.GetBytes(aesKey).CopyTo(key, 0);
-		    AesCryptoServiceProvider aesEnc = new AesCryptoServiceProvider();
+		    using AesCryptoServiceProvider aesEnc = new AesCryptoServiceProvider();
 		    aesEnc.BlockSize = 128;
 		    aesEnc.KeySize = 256;
 		    //IVを設定

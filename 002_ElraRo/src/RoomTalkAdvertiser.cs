@@ -64,6 +64,7 @@ namespace ElraRo
                 udpClient?.Dispose();
                 udpClient = null;
             }
+            sendHostsTimer?.Dispose();
         }
         public void Start(IPEndPoint localEP = null)
         {
@@ -99,6 +100,7 @@ namespace ElraRo
             }
             
             // 1秒間隔でUDPマルチキャストを送信できるように
+            sendHostsTimer?.Dispose();
             sendHostsTimer = new System.Timers.Timer();
             sendHostsTimer.Enabled = true;
             sendHostsTimer.AutoReset = true;

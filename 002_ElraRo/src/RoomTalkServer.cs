@@ -72,6 +72,9 @@ namespace ElraRo
                 // exception propagates to the caller.
                 listenSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 
+                // Allow the socket to be reused quickly
+                listenSocket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
+
                 // If no specific IP address is provided, bind to any available address
                 if (ipAddress == null)
                 {
@@ -85,9 +88,6 @@ namespace ElraRo
                 // Start listening for incoming connections
                 listenSocket.Listen(100);
 
-                // Allow the socket to be reused quickly
-                listenSocket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
-
                 // Begin accepting new client connections asynchronously
 	            listenSocket.BeginAccept(AcceptCallback, this);
 	        }
@@ -95,7 +95,9 @@ namespace ElraRo
             catch (Exception e)
             {
                 // The exception is rethrown before isStarted is set, so a failed start leaves
-                // isStarted false, with listenSocket possibly created but not listening.
+                // isStarted false, with the listening socket closed.
+                listenSocket?.Close();
+                listenSocket = null;
                 throw e; 
             }
 
@@ -140,8 +142,7 @@ namespace ElraRo
 			catch { }
 
 
-			// After this, any SendData call throws NullReferenceException until the server is
-			// started again.
+			// After this, SendData reaches no client until the server is started again.
 			RoomTalkClientList = null;		
         }
 
@@ -149,7 +150,7 @@ namespace ElraRo
         {
 			lock (syncObject)
 			{		
-				foreach (RoomTalkClient c in RoomTalkClientList)
+				foreach (RoomTalkClient c in RoomTalkClientList ?? Enumerable.Empty<RoomTalkClient>())
 				{
 					try
 					{
@@ -197,7 +198,7 @@ namespace ElraRo
 
 			    byte[] encodedCommand = CommandArchiver.archiveCommand(command);
 
-			    foreach (RoomTalkClient c in RoomTalkClientList)
+			    foreach (RoomTalkClient c in RoomTalkClientList ?? Enumerable.Empty<RoomTalkClient>())
 			    {
 				    try
 				    {
@@ -229,9 +230,10 @@ namespace ElraRo
 		    RoomTalkServer server = (RoomTalkServer) ar.AsyncState;
 		    
 		    // Accept client connection
+		    Socket clientSocket = null;
 		    try
 		    {
-			    Socket clientSocket = server.listenSocket?.EndAccept(ar);
+			    clientSocket = server.listenSocket?.EndAccept(ar);
 			    if (clientSocket != null)
 			    {
 				    server.AcceptCallback(clientSocket);
@@ -239,9 +241,13 @@ namespace ElraRo
 		    }
 		    catch (Exception)
 		    {
-			    // Any accept error ends the loop for good, since BeginAccept below is not reached
-			    // and nothing restarts it.
-			    return;
+			    // An accept error ends the loop for good, since BeginAccept below is not reached
+			    // and nothing restarts it. A client whose setup fails is closed, and the loop goes on.
+			    if (clientSocket == null)
+			    {
+				    return;
+			    }
+			    clientSocket.Close();
 		    }
 
 		    // Continue accepting new connections
@@ -406,24 +412,32 @@ namespace ElraRo
 
 			if ((isSend == true) && (command.Any()))
 			{
-				// Unlike the public SendData, a client whose SendData throws here stops the loop
-				// and leaves syncObject held, since Exit has no finally.
+				// As in the public SendData, a client whose SendData throws is skipped, and
+				// syncObject is released in the finally.
 				Monitor.Enter(syncObject);
-
-				string sendStr = JsonConvert.SerializeObject(command);
-				Console.WriteLine("Receive -> Send:" + sendStr);
-
-
-				byte[] encodedCommand = CommandArchiver.archiveCommand(command);
-				foreach (RoomTalkClient c in RoomTalkClientList)
+				try
 				{
-					if (c.IsPrivate == false)
+					string sendStr = JsonConvert.SerializeObject(command);
+					Console.WriteLine("Receive -> Send:" + sendStr);
+
+
+					byte[] encodedCommand = CommandArchiver.archiveCommand(command);
+					foreach (RoomTalkClient c in RoomTalkClientList ?? Enumerable.Empty<RoomTalkClient>())
 					{
-						c?.SendData(encodedCommand);
+						if (c.IsPrivate == false)
+						{
+							try
+							{
+								c?.SendData(encodedCommand);
+							}
+							catch { }
+						}
 					}
 				}
-
-				Monitor.Exit(syncObject);
+				finally
+				{
+					Monitor.Exit(syncObject);
+				}
 			}
         }
 

@@ -42,7 +42,7 @@ namespace ElraRo
 
             Encoding.UTF8.GetBytes(AesKey).CopyTo(key, 0);
 
-            var des = new AesCryptoServiceProvider
+            using var des = new AesCryptoServiceProvider
             {
                 BlockSize = 128,
                 KeySize = 256,
@@ -106,6 +106,10 @@ namespace ElraRo
                         JObject users = _sharingUserInfoDictionary["users"] as JObject;
                         String userId = users["id"].ToString();
                         d(userId);
+                    }
+                    else
+                    {
+                        d(null);
                     }
                 });
             }

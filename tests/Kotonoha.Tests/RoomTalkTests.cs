@@ -101,6 +101,29 @@ namespace Kotonoha.Tests
         }
 
         [Fact]
+        public void AClientThatFailsDoesNotStopTheOthers()
+        {
+            var a = Connect(out var clientA);
+            // A client whose connection is gone: sending to it throws.
+            server.RoomTalkClientList.Insert(0, new RoomTalkClient(new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp)));
+            Send(clientA, new { text = "relayed" });
+            Assert.Equal("relayed", Next(a)["text"]);
+
+            // Setting up the next accepted client fails; that one is closed and later ones are accepted.
+            server.RoomTalkClientList.RemoveAt(0);
+            server.AcceptClient = c => { server.AcceptClient = null; throw new InvalidOperationException(); };
+            using (var failing = new TcpClient())
+            {
+                failing.Connect(IPAddress.Loopback, server.Port);
+                WaitUntil(() => server.AcceptClient == null);
+                WaitUntil(() => server.RoomTalkClientList.Count == 1);
+                var b = Connect(out _);
+                server.SendData(new Dictionary<string, object> { { "text", "to all" } });
+                Assert.Equal("to all", Next(b)["text"]);
+            }
+        }
+
+        [Fact]
         public void ClosedClientsLeaveTheListAndStopClosesTheRest()
         {
             Connect(out var clientA);

@@ -161,6 +161,13 @@ namespace Kotonoha.Tests
             Assert.False(string.IsNullOrEmpty(first));
             Assert.Equal(first, second);
             Assert.Contains(first, VelsaRia.ElraRo_NetworkLib.SharingUserInfo);
+
+            // No answer from the service: the caller is told, with no user id.
+            VelsaRia.ElraRo_NetworkLib.SharingUserInfo = "";
+            UDTServiceClient.ServiceURL = "http://127.0.0.1:1/";
+            bool told = false;
+            new UDTSharingTalkOperator().getUserIdAsync(id => told = id == null);
+            Assert.True(told);
         }
     }
 }
