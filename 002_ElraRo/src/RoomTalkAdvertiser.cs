@@ -96,7 +96,9 @@ namespace ElraRo
             }
             catch (Exception)
             {
+                udpClient?.Close();
                 udpClient = null;
+                throw;
             }
             
             // 1秒間隔でUDPマルチキャストを送信できるように

@@ -15,6 +15,7 @@ namespace ElraRo
 
         private Dictionary<String, Object> _sharingTalkInfoDictionary = null;
         private Dictionary<String, Object> _sharingUserInfoDictionary = null;
+        private readonly Object _sharingLock = new Object();
 
         public delegate void GetUserIdDelegate(String userId);
 
@@ -187,7 +188,7 @@ namespace ElraRo
             {
                 return;
             }
-            lock (_sharingTalkInfoDictionary)
+            lock (_sharingLock)
             {
                 if (_sharingTalkInfoDictionary == null)
                 {
@@ -363,7 +364,10 @@ namespace ElraRo
                 });
                 resetEvent.WaitOne(2000);
 
-                _sharingTalkInfoDictionary = null;
+                lock (_sharingLock)
+                {
+                    _sharingTalkInfoDictionary = null;
+                }
             }
             else
             {
