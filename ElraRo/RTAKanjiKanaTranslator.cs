@@ -139,11 +139,11 @@ namespace ElraRo
 					    var items = records["items"] as JArray;
 					    if (items != null && items.Count() != 0)
 					    {
-						    int serachIndex = 0;
+						    int searchIndex = 0;
 						    for (int i = 0; i < items.Count(); i++)
 						    {
 							    var record = JsonConvert.DeserializeObject<Dictionary<string, string>>(JsonConvert.SerializeObject(items[i]));
-							    string kankiGrade = record["kanjiGrade"];
+							    string kanjiGrade = record["kanjiGrade"];
 							    bool addKanji = false;
 							    var word1 = record["word"].Replace("　", " ");
 							    var word2 = record["kana"];
@@ -161,14 +161,14 @@ namespace ElraRo
 							    // inserted. Otherwise each digit of kanjiGrade is compared with
 							    // grade, and one above it means a reading is needed. With grade
 							    // "9999", no single digit can pass it.
-							    if (kankiGrade.Equals("9999") == false)
+							    if (kanjiGrade.Equals("9999") == false)
 							    {
-								    for (int j = 0; j < kankiGrade.Length; j++)
+								    for (int j = 0; j < kanjiGrade.Length; j++)
 								    {
 									    int v = 0;
 									    try
 									    {
-										    int.TryParse(kankiGrade.Substring(j, 1), out v);
+										    int.TryParse(kanjiGrade.Substring(j, 1), out v);
 									    }
 									    catch (Exception ex)
 									    {
@@ -189,7 +189,7 @@ namespace ElraRo
 							    // empty kanjiGrade is dropped.
 							    if ((addKanji == false) || (word2.Equals("") == true))
 							    {
-								    if (kankiGrade != "")
+								    if (kanjiGrade != "")
 								    {
 									    var extendItem = new Dictionary<string, string>();
 									    extendItem.Add("writtenForm", word1);
@@ -202,14 +202,14 @@ namespace ElraRo
 								    // The search starts after the last insert, so a repeated word
 								    // is replaced at its next occurrence and not at one already
 								    // handled.
-								    int index = sb.ToString().IndexOf(word1, serachIndex);
+								    int index = sb.ToString().IndexOf(word1, searchIndex);
 								    if (index >= 0)
 								    {
 									    // The reading is padded with spaces so it stands apart;
 									    // the double spaces this makes are merged below.
 									    word2 = string.Format(" {0} ", word2);
 									    sb.Replace(word1, word2, index, word1.Length);
-									    serachIndex = index + word2.Length;
+									    searchIndex = index + word2.Length;
 								    }
 							    }
 						    }

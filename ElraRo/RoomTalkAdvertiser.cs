@@ -130,10 +130,10 @@ namespace ElraRo
 
                         try
                         {
-                            byte[] receiveBytes = CommandArchiver.archiveCommand(value);
+                            byte[] sendBytes = CommandArchiver.archiveCommand(value);
 #pragma warning disable 168
-                            udpClient?.Send(receiveBytes, receiveBytes.Length, "239.0.0.0", 51947);
-                            udpClient?.Send(receiveBytes, receiveBytes.Length, "255.255.255.255", 51947);
+                            udpClient?.Send(sendBytes, sendBytes.Length, "239.0.0.0", 51947);
+                            udpClient?.Send(sendBytes, sendBytes.Length, "255.255.255.255", 51947);
 #pragma warning restore 168
                         }
                         catch (Exception)
@@ -172,10 +172,10 @@ namespace ElraRo
                                 if (udpClient != null)
                                 {
                                     udpClient.EnableBroadcast = true;
-                                    byte[] receiveBytes = CommandArchiver.archiveCommand(value);
+                                    byte[] sendBytes = CommandArchiver.archiveCommand(value);
 #pragma warning disable 168
-                                    udpClient.Send(receiveBytes, receiveBytes.Length, "239.0.0.0", 51947);
-                                    udpClient.Send(receiveBytes, receiveBytes.Length, "255.255.255.255", 51947);
+                                    udpClient.Send(sendBytes, sendBytes.Length, "239.0.0.0", 51947);
+                                    udpClient.Send(sendBytes, sendBytes.Length, "255.255.255.255", 51947);
 #pragma warning restore 168
                                 }
                             }

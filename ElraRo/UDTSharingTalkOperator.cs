@@ -43,7 +43,7 @@ namespace ElraRo
 
             Encoding.UTF8.GetBytes(AesKey).CopyTo(key, 0);
 
-            using var des = new AesCryptoServiceProvider
+            using var aes = new AesCryptoServiceProvider
             {
                 BlockSize = 128,
                 KeySize = 256,
@@ -54,7 +54,7 @@ namespace ElraRo
             };
 
             var buf = Convert.FromBase64String(text);
-            using (var decryptor = des.CreateDecryptor())
+            using (var decryptor = aes.CreateDecryptor())
             {
                 byte[] res = decryptor.TransformFinalBlock(buf, 0, buf.Length);
                 return Encoding.UTF8.GetString(res);
@@ -94,8 +94,8 @@ namespace ElraRo
 
         public void getUserIdAsync(UDTSharingTalkOperator.GetUserIdDelegate d)
         {
-            var elraro = VelsaRia.ElraRo_NetworkLib.SharingUserInfo;
-            if (elraro == "")
+            var sharingUserInfo = VelsaRia.ElraRo_NetworkLib.SharingUserInfo;
+            if (sharingUserInfo == "")
             {
                 UDTServiceClient.getSharedInstance().pushInitialize("0", VelsaRia.ElraRo_NetworkLib.Name, (result, parameters, statusCode, requests) =>
                 {
@@ -116,7 +116,7 @@ namespace ElraRo
             }
             else
             {
-                _sharingUserInfoDictionary = JsonConvert.DeserializeObject<Dictionary<String, object>>(elraro);
+                _sharingUserInfoDictionary = JsonConvert.DeserializeObject<Dictionary<String, object>>(sharingUserInfo);
 
                 JObject users = _sharingUserInfoDictionary["users"] as JObject;
                 String userId = users["id"].ToString();
@@ -148,8 +148,8 @@ namespace ElraRo
             String talkId = (String)sharingTalkInfoDictionary["talkId"];
             String entryKey = (String)sharingTalkInfoDictionary["entryKey"];
 
-            var elraro = VelsaRia.ElraRo_NetworkLib.SharingUserInfo;
-            if (elraro == "")
+            var sharingUserInfo = VelsaRia.ElraRo_NetworkLib.SharingUserInfo;
+            if (sharingUserInfo == "")
             {
                 UDTServiceClient.getSharedInstance().pushInitialize("0", VelsaRia.ElraRo_NetworkLib.Name, (result, parameters, statusCode, requests) =>
                 {
@@ -170,7 +170,7 @@ namespace ElraRo
             }
             else
             {
-                _sharingUserInfoDictionary = JsonConvert.DeserializeObject<Dictionary<String, object>>(elraro);
+                _sharingUserInfoDictionary = JsonConvert.DeserializeObject<Dictionary<String, object>>(sharingUserInfo);
 
                 JObject users = _sharingUserInfoDictionary["users"] as JObject;
                 String userId = users["id"].ToString();
