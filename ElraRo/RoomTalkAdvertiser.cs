@@ -131,10 +131,8 @@ namespace ElraRo
                         try
                         {
                             byte[] sendBytes = CommandArchiver.archiveCommand(value);
-#pragma warning disable 168
                             udpClient?.Send(sendBytes, sendBytes.Length, "239.0.0.0", 51947);
                             udpClient?.Send(sendBytes, sendBytes.Length, "255.255.255.255", 51947);
-#pragma warning restore 168
                         }
                         catch (Exception)
                         {
@@ -173,10 +171,8 @@ namespace ElraRo
                                 {
                                     udpClient.EnableBroadcast = true;
                                     byte[] sendBytes = CommandArchiver.archiveCommand(value);
-#pragma warning disable 168
                                     udpClient.Send(sendBytes, sendBytes.Length, "239.0.0.0", 51947);
                                     udpClient.Send(sendBytes, sendBytes.Length, "255.255.255.255", 51947);
-#pragma warning restore 168
                                 }
                             }
                             catch (Exception)

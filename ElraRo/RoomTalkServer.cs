@@ -185,9 +185,7 @@ namespace ElraRo
 					    command["timestamp"] = RoomTalkOperator.ConvertToUnixTimestamp(DateTime.Now);
 					    lock (StoreDate)
 					    {
-						    // The stored value comes straight from ConvertToUnixTimestamp; the
-						    // cast to double assumes that method returns a double.
-						    StoreDate[(string) command["utteranceIdentifier"]] = (double)command["timestamp"];
+						    StoreDate[(string) command["utteranceIdentifier"]] = command["timestamp"];
 					    }
 				    }
 				    else
@@ -374,7 +372,7 @@ namespace ElraRo
 						command["timestamp"] = RoomTalkOperator.ConvertToUnixTimestamp(DateTime.Now);
 						lock (StoreDate)
 						{
-							StoreDate[(string)command["utteranceIdentifier"]] = (double)command["timestamp"];
+							StoreDate[(string)command["utteranceIdentifier"]] = command["timestamp"];
 						}
 					}
 					else

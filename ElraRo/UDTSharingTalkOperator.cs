@@ -120,7 +120,7 @@ namespace ElraRo
 
                 JObject users = _sharingUserInfoDictionary["users"] as JObject;
                 String userId = users["id"].ToString();
-                d(users["id"].ToString());
+                d(userId);
             }
         }
 
@@ -174,7 +174,7 @@ namespace ElraRo
 
                 JObject users = _sharingUserInfoDictionary["users"] as JObject;
                 String userId = users["id"].ToString();
-                task(users["id"].ToString(), talkId, entryKey);
+                task(userId, talkId, entryKey);
             }
         }
 

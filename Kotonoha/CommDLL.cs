@@ -47,7 +47,7 @@ namespace Kotonoha
                 MethodInfo m = CType.GetMethod(FunctionName, types);
                 object[] args = vals;
 
-                object res = m.Invoke(OBJ, args);
+                m.Invoke(OBJ, args);
                 ///  m.invoked を使うときは必ず 引数の配列をargとして定義しなければならない。
             }
             else

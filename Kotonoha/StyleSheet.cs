@@ -199,7 +199,7 @@ namespace Kotonoha
             //class属性で指定されたスタイル
             if (stylestr == "")
             {
-                stylestr = GetStyle(strHtm, strElem, strClass); ;
+                stylestr = GetStyle(strHtm, strElem, strClass);
             }
 
             if (stylestr == "")

@@ -32,7 +32,7 @@ namespace Kotonoha
 			if (stylestr == "")
 			{
 				// The class selector is consulted only when the id lookup found nothing.
-				stylestr = GetStyle(strHtm, strElem, strClass); ;
+				stylestr = GetStyle(strHtm, strElem, strClass);
 			}
 
 			//スタイル指定なしだったらエラー
@@ -80,7 +80,7 @@ namespace Kotonoha
 			//class属性で指定されたスタイル
 			if (stylestr == "")
 			{
-				stylestr = GetStyle(strHtm, strElem, strClass); ;
+				stylestr = GetStyle(strHtm, strElem, strClass);
 			}
 
 			//スタイル指定なしだったらエラー
